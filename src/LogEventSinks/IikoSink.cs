@@ -1,0 +1,40 @@
+using System;
+using Resto.Front.Api;
+using Serilog.Core;
+using Serilog.Events;
+
+namespace Plugin.LogEventSinks
+{
+    public class IikoSink : ILogEventSink
+    {
+        private readonly IFormatProvider _formatProvider;
+
+        public IikoSink(IFormatProvider formatProvider)
+        {
+            _formatProvider = formatProvider;
+        }
+
+        public void Emit(LogEvent logEvent)
+        {
+            var message = logEvent.RenderMessage(_formatProvider);
+            
+            switch (logEvent.Level)
+            {
+                // Only Error carries the exception; Fatal, Debug and Verbose all fall through to
+                // Warn.
+                case LogEventLevel.Error:
+                    if (logEvent.Exception != null)
+                        PluginContext.Log.Error(message, logEvent.Exception);
+                    else
+                        PluginContext.Log.Error(message);
+                    break;
+                case LogEventLevel.Information:
+                    PluginContext.Log.Info(message);
+                    break;
+                default:
+                    PluginContext.Log.Warn(message);
+                    break;
+            }
+        }
+    }
+}
