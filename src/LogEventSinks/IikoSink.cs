@@ -20,9 +20,10 @@ namespace Plugin.LogEventSinks
             
             switch (logEvent.Level)
             {
-                // Only Error carries the exception; Fatal, Debug and Verbose all fall through to
-                // Warn.
+                // Error and Fatal carry the exception where there is one; Debug and Verbose fall
+                // through to Warn.
                 case LogEventLevel.Error:
+                case LogEventLevel.Fatal:
                     if (logEvent.Exception != null)
                         PluginContext.Log.Error(message, logEvent.Exception);
                     else
