@@ -7,6 +7,7 @@ using Resto.Front.Api.Attributes;
 using Sentry;
 using Sentry.Serilog;
 using Serilog;
+using Serilog.Events;
 
 namespace Plugin
 {
@@ -114,8 +115,8 @@ namespace Plugin
                     
                     // Information events are neither sent nor kept as breadcrumbs; only Warning
                     // and above reach Sentry.
-                    sentryOptions.MinimumBreadcrumbLevel = global::Serilog.Events.LogEventLevel.Warning;
-                    sentryOptions.MinimumEventLevel = global::Serilog.Events.LogEventLevel.Warning;
+                    sentryOptions.MinimumBreadcrumbLevel = LogEventLevel.Warning;
+                    sentryOptions.MinimumEventLevel = LogEventLevel.Warning;
 
                     // Add event tag
                     sentryOptions.DefaultTags.Add("ProjectName", Consts.ProjectName);
