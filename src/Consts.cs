@@ -4,12 +4,12 @@ namespace Plugin
     {
         public const int PluginLicenseModuleId = 21016318;
 
-        /// <summary>
-        /// Also used as a tag value and as the release sent to Sentry and the collector.
-        /// </summary>
         public const string SentryDsn = "https://PUBLIC_KEY@sentry.example/0";
         public const string ElkUrl = "https://logs.example";
         
+        /// <summary>
+        /// Also used as a tag value and as the release sent to Sentry and the collector.
+        /// </summary>
         public const string ReleaseVersion = "0.1.42";
         /// <summary>
         /// Sent as the Sentry environment and as an enrichment property.
